@@ -26,7 +26,7 @@ public class ODS_PoolTable_DataReader
         {
             throw new Exception("Web.Config 的 <connectionStrings> 區段中，要有一個名稱為 PersonalConnectionString 資料庫連接字串。");
         }
-        Sql_ConnString = "Data Source=db.example;Initial Catalog=SysPool;User id='YOUR_DB_USER'; Password='YOUR_DB_PASSWORD'";
+        Sql_ConnString = WebConfigurationManager.ConnectionStrings["PersonalConnectionString"].ConnectionString;
     }
     #endregion
 

@@ -1,0 +1,6 @@
+namespace PersonalLibrary
+{
+    public class String_Func
+    {
+    }
+}
