@@ -20,7 +20,7 @@ def params(d):
         else:
             ln, i = d[i + 1], i + 2
             v = int.from_bytes(d[i:i + ln], 'little', signed=True) if ln else None
-            if t == 0x6F and ln:  # days since 1900, then 1/300 s since midnight
+            if t == 0x6F and ln:  # days since 1900, 1/300 s of the day
                 v = str(datetime.datetime(1900, 1, 1) + datetime.timedelta(v & 0xFFFFFFFF, (v >> 32) / 300))[:19]
         i += ln % 0xFFFF
         out.append((name[1:], v))

@@ -14,7 +14,7 @@ public class ODS_PoolTable_DataReaderTests
     [Fact]
     public void Initialize()
     {
-        var Domain = AppDomain.CreateDomain("NoConfig", null, new AppDomainSetup { ConfigurationFile = "none" });
+        var Domain = AppDomain.CreateDomain("NoConfig", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = "none" });
         Assert.Contains("PersonalConnectionString", Assert.ThrowsAny<Exception>(() => Domain.CreateInstance("Program", "ODS_PoolTable_DataReader")).InnerException.Message);
     }
 
