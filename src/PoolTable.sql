@@ -1,2 +1,2 @@
 CREATE TABLE PoolTable (ServerName nvarchar(50) NOT NULL PRIMARY KEY, ServerIP nvarchar(50), ServerAct int, ServStart datetime, ServEnd datetime);
-INSERT INTO PoolTable VALUES ('web1', '127.0.0.1', 1, '2026-01-01 08:00:00', '2026-12-31 18:00:00'), ('web2', '127.0.0.2', 0, '2026-02-01 09:00:00', '2026-11-30 17:00:00');
+INSERT INTO PoolTable VALUES ('web1', '127.0.0.1', 1, '2026-01-01 08:00:00', '2026-12-31 18:00:00');

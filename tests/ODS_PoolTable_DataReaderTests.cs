@@ -28,10 +28,10 @@ public class ODS_PoolTable_DataReaderTests
     [Fact]
     public void Update()
     {
-        Assert.Equal("系統參數已更新完成，會在下一次登入時生效!\\n", Reader.Update_ODS_PoolTable("web2", "web3", "", "7", "2026-03-01", "2026-04-01 11:30"));
+        Assert.Equal("系統參數已更新完成，會在下一次登入時生效!\\n", Reader.Update_ODS_PoolTable("web1", "web3", "", "7", "2026-03-01", "2026-04-01 11:30"));
         Assert.Equal(new DateTime(2026, 4, 1, 11, 30, 0), Convert.ToDateTime(Column("web3", "ServEnd")));
-        Assert.Null(Column("web2", "ServerAct"));
+        Assert.Null(Column("web1", "ServerAct"));
         Assert.Throws<FormatException>(() => Reader.Update_ODS_PoolTable("", "", "", "x", "2026-03-01", "2026-03-01"));
-        Reader.Update_ODS_PoolTable("web3", "web2", "", "0", "2026-02-01", "2026-11-30");
+        Reader.Update_ODS_PoolTable("web3", "web1", "", "1", "2026-02-01", "2026-11-30");
     }
 }

@@ -65,7 +65,6 @@ public class ODS_PoolTable_DataReader
 
         SqlCommand Sql_Comm;
         SqlConnection Sql_Conn = new SqlConnection(Sql_ConnString);
-        Sql_Conn.Open();
 
 
         Sql_Query = "Update PoolTable Set ServerName = @ServerName,ServerIP = @ServerIP, ServerAct = @ServerAct, ";
@@ -88,7 +87,8 @@ public class ODS_PoolTable_DataReader
         Sql_Comm.Parameters.AddWithValue("@ServerName", ServerName);
         #endregion
 
-        Sql_Comm.ExecuteNonQuery();
+        Sql_Conn.Open();
+        using (Sql_Conn) Sql_Comm.ExecuteNonQuery();
 
         // The doubled backslash leaves a literal \n in the text, so it reads as a line break once
         // placed inside a script alert.
